@@ -6,7 +6,7 @@ public class PiUtils {
 	}
 
 	public static string LocalGetString(string key) {
-		return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
+		return PlayerPrefs.GetString(key, null);
 	}
 
 	public static void RemoveKey(string key) {

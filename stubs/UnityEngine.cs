@@ -80,11 +80,9 @@ namespace UnityEngine {
 				}
 			}
 			foreach (Coroutine coroutine in coroutines.ToArray()) {
-				coroutines.Remove(coroutine);
 				if (time >= coroutine.resumeAt) {
+					coroutines.Remove(coroutine);
 					Resume(coroutine);
-				} else {
-					coroutines.Add(coroutine);
 				}
 			}
 		}
@@ -106,12 +104,9 @@ namespace UnityEngine {
 			return File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
 		}
 
-		public static bool HasKey(string key) {
-			return Load().ContainsKey(key);
-		}
-
-		public static string GetString(string key) {
-			return Load()[key];
+		public static string GetString(string key, string defaultValue) {
+			string value;
+			return Load().TryGetValue(key, out value) ? value : defaultValue;
 		}
 
 		public static void SetString(string key, string value) {
