@@ -343,7 +343,7 @@ public class LocalStorage {
 				listCol[-1].AsInt = map[i][j];
 			}
 
-			instance [key] ["grid"][-1]= (SimpleJSON.JSONNode)listCol ;
+			instance [key] ["grid"][-1]= listCol ;
 		}
 
 	}
