@@ -76,17 +76,17 @@ public class LocalStorage {
 
 	
 	public static void Save() {
-		string dataAsJson = instance.SaveToBase64();
+		string dataAsBase64 = instance.SaveToBase64();
 
-		PiUtils.LocalSaveString(DATA_KEY, dataAsJson);
+		PiUtils.LocalSaveString(DATA_KEY, dataAsBase64);
 	}
 
 	
 	public static void GetData() {
-		string dataAsJson = PiUtils.LocalGetString(DATA_KEY);
+		string dataAsBase64 = PiUtils.LocalGetString(DATA_KEY);
 
-		if (dataAsJson != null) {
-			instance = SimpleJSON.JSONNode.LoadFromBase64(dataAsJson);
+		if (dataAsBase64 != null) {
+			instance = SimpleJSON.JSONNode.LoadFromBase64(dataAsBase64);
 		}
 	}
 	
